@@ -234,12 +234,12 @@ namespace Drawing {
 				if (sfdSaveImage.FilterIndex == 1) {
 					if ((myStream = sfdSaveImage.OpenFile()) != null) {
 						//Image Format represents the accepted file formats
-						BitmapFile(int.Parse(txtX.Text.ToString()), int.Parse(txtY.Text.ToString())).Save(myStream, System.Drawing.Imaging.ImageFormat.Jpeg);
+						BitmapFile(FileWidth, FileHeight).Save(myStream, System.Drawing.Imaging.ImageFormat.Jpeg);
 						myStream.Close();
 					}
 				} else {
 					if ((myStream = sfdSaveImage.OpenFile()) != null) {
-						BitmapFile(int.Parse(txtX.Text.ToString()), int.Parse(txtY.Text.ToString())).Save(myStream, System.Drawing.Imaging.ImageFormat.Gif);
+						BitmapFile(FileWidth, FileHeight).Save(myStream, System.Drawing.Imaging.ImageFormat.Gif);
 						myStream.Close();
 					}
 				}
