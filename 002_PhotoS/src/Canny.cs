@@ -92,33 +92,31 @@ namespace Imaging
 				sum += kernel[k + radius];
 			}
 
-			float[] across = new float[grey.Length];
-			float[] down = new float[grey.Length];
+			for (int k = 0; k < kernel.Length; k++)
+			{
+				kernel[k] /= sum;
+			}
+			return Blur(Blur(grey, kernel, 1, 0), kernel, 0, 1);
+		}
+
+		//one pass of the kernel along the direction (dx, dy)
+		private float[] Blur(float[] values, float[] kernel, int dx, int dy)
+		{
+			int radius = kernel.Length / 2;
+			float[] blurred = new float[values.Length];
 			for (int y = 0; y < myHeight; y++)
 			{
 				for (int x = 0; x < myWidth; x++)
 				{
-					float a = 0;
+					float b = 0;
 					for (int k = -radius; k <= radius; k++)
 					{
-						a += kernel[k + radius] * At(grey, x + k, y);
+						b += kernel[k + radius] * At(values, x + k * dx, y + k * dy);
 					}
-					across[y * myWidth + x] = a / sum;
+					blurred[y * myWidth + x] = b;
 				}
 			}
-			for (int y = 0; y < myHeight; y++)
-			{
-				for (int x = 0; x < myWidth; x++)
-				{
-					float d = 0;
-					for (int k = -radius; k <= radius; k++)
-					{
-						d += kernel[k + radius] * At(across, x, y + k);
-					}
-					down[y * myWidth + x] = d / sum;
-				}
-			}
-			return down;
+			return blurred;
 		}
 
 		//a value of the image, the border repeated outside it
