@@ -45,6 +45,31 @@ namespace PhotoS.Tests
 		}
 
 		[Fact]
+		public void LoadPhotoRefusesAFileThatIsNoPhotoAndLoadsAPhoto()
+		{
+			frmMain main = new frmMain();
+			main.Show();
+			OpenFileDialog dialog = Field<OpenFileDialog>(main, "ofdLoadImage");
+			string notes = Path.Combine(Path.GetTempPath(), "photos-test-notes.jpg");
+			string photo = Path.Combine(Path.GetTempPath(), "photos-test-photo.png");
+			File.WriteAllText(notes, "not a photo");
+			Photo(80, 60, new Rectangle(20, 15, 40, 30)).Save(photo, System.Drawing.Imaging.ImageFormat.Png);
+
+			dialog.FileName = notes;
+			string told = null;
+			AnswerNextDialog(d => AnswerNextDialog(box => told = box.Text));
+			((Button) main.Controls["btnLoadImage"]).PerformClick();
+			Assert.Equal("Load Photo", told);
+			Assert.False(main.Controls["btnDrawContour"].Enabled);
+
+			dialog.FileName = photo;
+			AnswerNextDialog(d => { });
+			((Button) main.Controls["btnLoadImage"]).PerformClick();
+			Assert.True(main.Controls["btnDrawContour"].Enabled);
+			Assert.Equal(new Size(80, 60), ((PictureBox) main.Controls["pbxPhoto"]).Image.Size);
+		}
+
+		[Fact]
 		public void DrawSketchOpensTheSketchOfThePhotosOutline()
 		{
 			ResetTrial();

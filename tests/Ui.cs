@@ -35,12 +35,16 @@ namespace PhotoS.Tests
 			return count;
 		}
 
+		//the timers still waiting for a dialog, stopped when the test ends
+		private static readonly System.Collections.Generic.List<Timer> answering = new System.Collections.Generic.List<Timer>();
+
 		/// <summary>
 		/// The next modal dialog that opens is handed to answer, then accepted with its OK button.
 		/// </summary>
 		protected static void AnswerNextDialog(Action<Form> answer)
 		{
 			Timer timer = new Timer();
+			answering.Add(timer);
 			timer.Interval = 100;
 			timer.Tick += (sender, e) => {
 				Form dialog = Application.OpenForms[Application.OpenForms.Count - 1];
@@ -69,6 +73,9 @@ namespace PhotoS.Tests
 
 		public void Dispose()
 		{
+			foreach (Timer timer in answering)
+				timer.Dispose();
+			answering.Clear();
 			for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
 				Application.OpenForms[i].Dispose();
 		}

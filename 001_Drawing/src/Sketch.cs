@@ -234,13 +234,19 @@ namespace Drawing {
 				if (sfdSaveImage.FilterIndex == 1) {
 					if ((myStream = sfdSaveImage.OpenFile()) != null) {
 						//Image Format represents the accepted file formats
-						BitmapFile(FileWidth, FileHeight).Save(myStream, System.Drawing.Imaging.ImageFormat.Jpeg);
-						myStream.Close();
+						try {
+							BitmapFile(FileWidth, FileHeight).Save(myStream, System.Drawing.Imaging.ImageFormat.Jpeg);
+						} finally {
+							myStream.Close();
+						}
 					}
 				} else {
 					if ((myStream = sfdSaveImage.OpenFile()) != null) {
-						BitmapFile(FileWidth, FileHeight).Save(myStream, System.Drawing.Imaging.ImageFormat.Gif);
-						myStream.Close();
+						try {
+							BitmapFile(FileWidth, FileHeight).Save(myStream, System.Drawing.Imaging.ImageFormat.Gif);
+						} finally {
+							myStream.Close();
+						}
 					}
 				}
 			}
@@ -248,6 +254,12 @@ namespace Drawing {
 
 		//draw the sketch onto a new bitmap
 		public void Draw() {
+
+			//release the previous drawing
+			if (myBitmap != null) {
+				mySketch.Dispose();
+				myBitmap.Dispose();
+			}
 
 			//initialise the drawing and set a white background
 			myBitmap = new Bitmap(ImageWidth, ImageHeight);
@@ -264,6 +276,7 @@ namespace Drawing {
 				if (Lines[a].GetLength(0) > 1)
 					mySketch.DrawCurve(myPen, Lines[a]);
 			}
+			myPen.Dispose();
 
 			// Saving is only offered once a bitmap exists for BitmapFile to scale.
 			btnSave.Enabled = true;
@@ -283,6 +296,7 @@ namespace Drawing {
 
 			myScaledGraphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
 			myScaledGraphics.DrawImage(myBitmap, 0, 0, myWidth, myHeight);
+			myScaledGraphics.Dispose();
 
 			return myScaledBitmap;
 		}
@@ -335,6 +349,8 @@ namespace Drawing {
 				}
 			} catch (System.FormatException) {
 				FileWidth = ImageWidth;
+			} catch (System.OverflowException) {
+				FileWidth = ImageWidth;
 			}
 			// false means the width was edited last, so a proportional adjust derives the height
 			// from it.
@@ -348,6 +364,8 @@ namespace Drawing {
 					FileHeight = ImageHeight;
 				}
 			} catch (System.FormatException) {
+				FileHeight = ImageHeight;
+			} catch (System.OverflowException) {
 				FileHeight = ImageHeight;
 			}
 			// true means the height was edited last, so a proportional adjust derives the width

@@ -347,7 +347,17 @@ namespace PhotoS
         if(fi.Name != null)
         {
           //Load the image and display
-          myImage = new Bitmap(Image.FromFile(fi.FullName));
+          try
+          {
+            using(Image myFile = Image.FromFile(fi.FullName))
+              myImage = new Bitmap(myFile);
+          }
+          catch(OutOfMemoryException)
+          {
+            //GDI+ reports a file that is no image it can read as out of memory
+            MessageBox.Show("The file is not a photo that can be loaded.", "Load Photo");
+            return;
+          }
           //keep the photo position
           int x = pbxPhoto.Location.X;
           int y = pbxPhoto.Location.Y;
@@ -357,6 +367,7 @@ namespace PhotoS
           pbxPhoto.Width = myImage.Width;
           pbxPhoto.Height = myImage.Height;
           //resize control to fit the image
+          if(pbxPhoto.Image != null) pbxPhoto.Image.Dispose();
           pbxPhoto.Image = myImage;
           pbxPhoto.Scale(ratio);
           // Scale also scales the location, so the saved position is put back afterwards.
