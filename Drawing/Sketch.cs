@@ -309,7 +309,7 @@ namespace Drawing {
 			// ratios 2 and 1, so the scale is 560/1120 = 0.5.
 			if (ImageWidth > ClientSize.Width | ImageHeight > (ClientSize.Height - ControlsHeight)) {
 				if (((float) ImageWidth / ClientSize.Width) > ((float) ImageHeight / (ClientSize.Height - ControlsHeight))) {
-					myScale = ((float) ClientSize.Width) / ((float) ImageWidth);
+					myScale = (float) ClientSize.Width / ImageWidth;
 				} else {
 					myScale = (ClientSize.Height - (float) ControlsHeight) / ImageHeight;
 				}
@@ -342,7 +342,7 @@ namespace Drawing {
 
 		private void txtX_TextChanged(object sender, System.EventArgs e) {
 			try {
-				FileWidth = int.Parse(this.txtX.Text.ToString());
+				FileWidth = int.Parse(this.txtX.Text);
 				// Zero, negative or non-numeric input falls back to the sketch's own width.
 				if (FileWidth < 1) {
 					FileWidth = ImageWidth;
@@ -359,7 +359,7 @@ namespace Drawing {
 
 		private void txtY_TextChanged(object sender, System.EventArgs e) {
 			try {
-				FileHeight = int.Parse(this.txtY.Text.ToString());
+				FileHeight = int.Parse(this.txtY.Text);
 				if (FileHeight < 1) {
 					FileHeight = ImageHeight;
 				}

@@ -362,7 +362,7 @@ namespace PhotoS
           int x = pbxPhoto.Location.X;
           int y = pbxPhoto.Location.Y;
           //get minimum ratio to scale control
-          float ratio = Math.Min((float)pbxPhoto.Width/(float)myImage.Width, (float)pbxPhoto.Height/(float)myImage.Height);          
+          float ratio = Math.Min((float)pbxPhoto.Width/myImage.Width, (float)pbxPhoto.Height/myImage.Height);          
           //set the size to the one of the original image
           pbxPhoto.Width = myImage.Width;
           pbxPhoto.Height = myImage.Height;
